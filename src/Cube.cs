@@ -125,9 +125,9 @@ public class Cube : MonoBehaviour {
 
 	public void PlayMovementInstantly(Movement.Direction direction)
 	{
-			// Swipes are ignored while a move is playing, both during the demo sequence and during
-			// a single move.
-			if (CurrentState == Movement.State.MOVING)
+			// Swipes are ignored until the demo sequence has played, and while a single move is
+			// playing.
+			if (CurrentState != Movement.State.DONE)
 				return;
 			this.m_CurrentState = Movement.State.MOVING;
 			Movement m = new Movement(this, direction);

@@ -131,6 +131,8 @@ public class CubeGameTests
 	[Fact]
 	public void SwipesTurnTheCubeOneAtATime()
 	{
+		Host.Command("swipe left");
+		Assert.Equal(Movement.State.PENDING, Manager.CurrentCube.CurrentState);
 		Host.Command("wait 5");
 		Transform cube = Manager.CurrentCube.transform;
 		Quaternion before = cube.rotation;
