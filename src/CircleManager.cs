@@ -312,7 +312,7 @@ public class CircleManager : MonoBehaviour {
 			return null;
 		}
 
-		GameObject c = (GameObject) Instantiate(CircleToBeCloned, transform.position, Quaternion.identity);
+		GameObject c = Instantiate(CircleToBeCloned, transform.position, Quaternion.identity);
 
 		c.transform.parent = transform;
 

@@ -109,7 +109,7 @@ public class CubeManager : MonoBehaviour
     public Cube SpawnCube()
     {
         int i = UnityEngine.Random.Range(0, FreeCubes.Count);
-        GameObject c = (GameObject) Instantiate(FreeCubes[i].gameObject, SpawnSpot.position, Quaternion.identity);
+        GameObject c = Instantiate(FreeCubes[i].gameObject, SpawnSpot.position, Quaternion.identity);
 
         return c.GetComponent<Cube>();
     }
