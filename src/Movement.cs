@@ -73,8 +73,6 @@ public class Movement
 
 	public void Action()
 	{
-		Vector3 origEulerAngles = AffectedGameObject.transform.eulerAngles;
-
 		CurrentState = State.MOVING;
 
 		if (MovementDirection == Direction.LEFT)
